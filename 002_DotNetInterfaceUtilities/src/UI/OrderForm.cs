@@ -205,7 +205,6 @@ namespace DotNetInterfaceUtilities.UI {
 
             // attach the source to the data grid
             dgvPartsToOrder.AutoGenerateColumns = false;
-            dgvPartsToOrder.DataSource = source;
             
             colPartNumber.DataPropertyName = "PartNumber";
             colDisplayName.DataPropertyName = "Description";
@@ -213,6 +212,7 @@ namespace DotNetInterfaceUtilities.UI {
             colExtCost.DataPropertyName = "TotalCost";
             colWOInfo.DataPropertyName = "WOInfo";
             colQty.DataPropertyName = "Qty";
+            dgvPartsToOrder.DataSource = source;
 
             ResizeColumns();
         }
@@ -411,7 +411,6 @@ namespace DotNetInterfaceUtilities.UI {
             source.DataSource = filteredOrderedPartOrders;
 
             dgvReceiveParts.AutoGenerateColumns = false;
-            dgvReceiveParts.DataSource = source;
 
             colRPartNumber.DataPropertyName = "PartNumber";
             colRCost.DataPropertyName = "Cost";
@@ -420,6 +419,7 @@ namespace DotNetInterfaceUtilities.UI {
             colRPurchaseOrder.DataPropertyName = "PONumber";
             colRQtyOrdered.DataPropertyName = "Qty";
             colROrderRef.DataPropertyName = "OrderRef";
+            dgvReceiveParts.DataSource = source;
 
             dgvReceiveParts.AutoResizeColumns();
             dgvReceiveParts.AutoResizeRows();
@@ -556,7 +556,6 @@ namespace DotNetInterfaceUtilities.UI {
             source.DataSource = orderedPartOrders;
 
             dgvHistory.AutoGenerateColumns = false;
-            dgvHistory.DataSource = source;
 
             colHCost.DataPropertyName = "Cost";
             colHDisplayName.DataPropertyName = "Description";
@@ -566,6 +565,7 @@ namespace DotNetInterfaceUtilities.UI {
             colHOrderedOn.DataPropertyName = "OrderDate";
             colHReceivedOn.DataPropertyName = "ReceivedDate";
             colHOrderRef.DataPropertyName = "OrderRef";
+            dgvHistory.DataSource = source;
             
             ResizeHistoryColumns();
         }

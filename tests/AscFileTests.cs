@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// ASC files written by the example host's asc command through ASCFileManager
+    /// </summary>
+    public class AscFileTests
+    {
+        private readonly string root = Path.Combine(Path.GetTempPath(), "asc-" + Guid.NewGuid().ToString("N"));
+
+        private string Write(params string[] items)
+        {
+            var args = new string[items.Length + 2];
+            args[0] = "asc";
+            args[1] = root;
+            items.CopyTo(args, 2);
+            Assert.Equal(0, Example.Program.Main(args));
+            return File.ReadAllText(root + ".ASC").Replace(Environment.NewLine, "\n");
+        }
+
+        private const string Pads = "PART_NAME=Pads\nPART_NUMBER=BP-1\nPART_COST=10.5\nPART_QUANT=2\nPART_PRICE=20\nPART_SUPP_ID=\nPART_PREM_ID=\nPART_MANUFACTURER=\n";
+
+        [Fact]
+        public void TasksAreCountedAndEachEndsWithABlankLine()
+        {
+            Assert.Equal("NUM_TASKS=2\nTASK_NAME=Brakes\n" + Pads + "LABOR_DESCRIPTION=Replace pads\nLABOR_REGULAR_TIME=1.5\n\nTASK_NAME=Rotors\nLABOR_DESCRIPTION=Turn rotors\nLABOR_REGULAR_TIME=0.8\n\n",
+                Write("task:Brakes", "part:Pads,bp-1,10.5,2,20", "labor:Replace pads,1.5", "task:Rotors", "labor:Turn rotors,0.8"));
+            Assert.False(File.Exists(root + ".TMP"));
+        }
+
+        [Fact]
+        public void PartsAloneAreNamedByTheFirstPart()
+        {
+            Assert.Equal("TASK_NAME=Pads\n" + Pads, Write("part:Pads,bp-1,10.5,2,20"));
+        }
+
+        [Fact]
+        public void PartsWithLaborAreNamedByTheFirstLaborItem()
+        {
+            Assert.Equal("TASK_NAME=Replace pads\n" + Pads + "LABOR_DESCRIPTION=Replace pads\nLABOR_REGULAR_TIME=1.5\n",
+                Write("part:Pads,bp-1,10.5,2,20", "labor:Replace pads,1.5"));
+        }
+
+        [Fact]
+        public void NothingToWriteLeavesAnEmptyFile()
+        {
+            File.WriteAllText(root + ".ASC", "old");
+            Assert.Equal("", Write());
+        }
+    }
+}
