@@ -1,5 +1,4 @@
 using mellarel.HtmlOut;
-using mellarel.Util;
 using mellarel.WS;
 using System;
 using System.IO;

@@ -1,6 +1,4 @@
 using mellarel.HtmlOut;
-using mellarel.ServiceModel;
-using mellarel.Util;
 using mellarel.WS;
 using System;
 using System.IO;

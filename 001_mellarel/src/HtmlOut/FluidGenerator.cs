@@ -32,7 +32,7 @@ namespace mellarel.HtmlOut
             var fluidApp = xDocDetail.Element("MWSInformationContentRs").Element("Body").Element("Fluids").Elements("FluidApp").Single();
             
             string specNotes; string specUnit;
-            var specQty = fluidApp.GetQuantitySpec(out specNotes, out specUnit);
+            var specQty = fluidApp.GetQuantitySpec(out specUnit, out specNotes);
             var viHtml = fluidApp.Element("Links").Elements("Link").Where(x => x.Element("Rel").Value == "PartVectorIllustrationsSummary").Count() == 0 ? "" : GetVILink(detailAppId);
 
             foreach (var fluid in fluidApp.Element("Items").Elements("Fluid")) {

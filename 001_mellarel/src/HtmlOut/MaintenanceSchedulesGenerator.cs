@@ -156,7 +156,7 @@ namespace mellarel.HtmlOut
 
         private void ProcessDetails(WS.MotorVehicle vehicle, FileStream fsOut, IEnumerable<XElement> xApps)
         {
-            var writeExpanded = xApps.Count() <= HtmlGenerator.ESTIMATING_EXPAND_APP_THRESHOLD;
+            var writeExpanded = xApps.Count() <= ESTIMATING_EXPAND_APP_THRESHOLD;
             WriteFullHeader(fsOut, vehicle.BaseVehicleId, writeExpanded);
             
             foreach (var xApp in xApps.OrderBy(x => x.GetTaxonomyName(true))) {

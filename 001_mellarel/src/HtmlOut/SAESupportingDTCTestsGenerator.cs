@@ -1,6 +1,5 @@
 using System.IO;
 using System.Security;
-using mellarel.Logging;
 
 namespace mellarel.HtmlOut { 
     class SAESupportingDTCTestsGenerator

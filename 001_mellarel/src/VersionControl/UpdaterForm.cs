@@ -7,6 +7,9 @@ namespace mellarel.VersionControl
 {
     public partial class UpdaterForm : Form
     {
+        // the versions file, as downloaded into the Insight folder
+        public const string SERVER_VERSIONS_FILENAME = "ServerVersions.txt";
+
         private static readonly log4net.ILog log = Logger.GetLog(typeof(UpdaterForm));
 
         private bool _isValid;

@@ -507,7 +507,7 @@ namespace mellarel.WS
 
       // This lookup runs synchronously on the UI thread, so the form blocks until the service
       // answers.
-      int baseVehicleId = _wsClient.GetBaseVehicleId(_selectedVehicle.Year, _selectedVehicle.Make.Id, _selectedVehicle.Model.Id);
+      string baseVehicleId = _wsClient.GetBaseVehicleId(_selectedVehicle.Year, _selectedVehicle.Make.Id, _selectedVehicle.Model.Id);
       _selectedVehicle.BaseVehicleId = baseVehicleId;
     }
 

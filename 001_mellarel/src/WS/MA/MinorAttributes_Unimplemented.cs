@@ -141,3 +141,93 @@ namespace mellarel.WS.MA
         }
     }
 }
+
+namespace mellarel.WS.MA
+{
+    internal class SpringTypeAttribute : MinorAttribute
+    {
+        #region Properties/Instance Variables
+
+        internal override String Key { get { return "SP"; } }
+        internal override String TypeDescription { get { return "Spring Type"; } }
+
+        protected override String _elementsName { get { return "Springs"; } }
+        protected override String _infoElementsName { get { return "SpringInfo"; } }
+        protected override String _idElementName { get { return "SpringID"; } }
+
+        #endregion Properties/Instance Variables
+
+        internal SpringTypeAttribute(XElement attributes) : base(attributes) { }
+
+        protected override String GetDescriptionFromInfoElement(XElement infoElement)
+        {
+            return "Front " + infoElement.Element("FrontType").Value + ", " +
+                   "Rear " + infoElement.Element("RearType").Value;
+        }
+    }
+
+    internal class SteeringTypeAttribute : MinorAttribute
+    {
+        #region Properties/Instance Variables
+
+        internal override String Key { get { return "ST"; } }
+        internal override String TypeDescription { get { return "Steering Type"; } }
+
+        protected override String _elementsName { get { return "Steering"; } }
+        protected override String _infoElementsName { get { return "SteeringInfo"; } }
+        protected override String _idElementName { get { return "SteeringID"; } }
+
+        #endregion Properties/Instance Variables
+
+        internal SteeringTypeAttribute(XElement attributes) : base(attributes) { }
+
+        protected override String GetDescriptionFromInfoElement(XElement infoElement)
+        {
+            return infoElement.Element("Type").Value + ", " + infoElement.Element("System").Value;
+        }
+    }
+
+    internal class TransmissionTypeAttribute : MinorAttribute
+    {
+        #region Properties/Instance Variables
+
+        internal override String Key { get { return "TR"; } }
+        internal override String TypeDescription { get { return "Transmission"; } }
+        internal override Boolean CanTriggerConfigurationRefresh { get { return true; } }
+
+        protected override String _elementsName { get { return "Transmissions"; } }
+        protected override String _infoElementsName { get { return "TransmissionInfo"; } }
+        protected override String _idElementName { get { return "TransmissionID"; } }
+
+        #endregion Properties/Instance Variables
+
+        internal TransmissionTypeAttribute(XElement attributes) : base(attributes) { }
+
+        protected override String GetDescriptionFromInfoElement(XElement infoElement)
+        {
+            return infoElement.Element("Speeds").Value + " Speed " + infoElement.Element("ControlType").Value;
+        }
+    }
+
+    internal class WheelBaseAttribute : MinorAttribute
+    {
+        #region Properties/Instance Variables
+
+        internal override String Key { get { return "WB"; } }
+        internal override String TypeDescription { get { return "Wheel Base"; } }
+
+        protected override String _elementsName { get { return "Wheel"; } }
+        protected override String _infoElementsName { get { return "WheelBaseInfo"; } }
+        protected override String _idElementName { get { return "WheelBaseID"; } }
+
+        #endregion Properties/Instance Variables
+
+        internal WheelBaseAttribute(XElement attributes) : base(attributes) { }
+
+        protected override String GetDescriptionFromInfoElement(XElement infoElement)
+        {
+            return infoElement.Element("WheelBase").Value + "in / " +
+                   infoElement.Element("WheelBaseMetric").Value + "cm";
+        }
+    }
+}
