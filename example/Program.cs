@@ -22,12 +22,15 @@ namespace Example
             string command = args.Length > 0 ? args[0] : "";
             switch (command)
             {
-                case "order-form":
-                    return ShowOrderForm();
                 case "asc":
                     return WriteAsc(args.Skip(1).ToArray());
+                case "order-form":
+                    return ShowOrderForm();
                 default:
-                    Console.Error.WriteLine("usage: Example order-form | asc FILEROOT [task:NAME] [part:DESC,NUMBER,COST,QTY,LIST] [labor:NAME,HOURS] ...");
+                    if (MellarelHost.Commands.Contains(command))
+                        return new MellarelHost().Run(args);
+                    Console.Error.WriteLine("usage: Example order-form | asc FILEROOT [task:NAME] [part:DESC,NUMBER,COST,QTY,LIST] [labor:NAME,HOURS] ... | "
+                        + string.Join(" | ", MellarelHost.Commands) + " ARGS (see README.md)");
                     return 2;
             }
         }
