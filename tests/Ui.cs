@@ -47,7 +47,7 @@ namespace Tests
         /// </summary>
         public static Action<Form> Answer(DialogResult result)
         {
-            return f => f.DialogResult = result;
+            return f => f.BeginInvoke(new Action(() => f.DialogResult = result));
         }
 
         /// <summary>
@@ -94,11 +94,24 @@ namespace Tests
         }
 
         /// <summary>
-        /// Handles the window messages until the condition holds (ten seconds at the most)
+        /// Answering, for an action that waits for work of other threads, which open the dialogs
+        /// </summary>
+        public static void AnsweringInBackground(Action action, params Action<Form>[] answers)
+        {
+            Answering(() =>
+            {
+                var task = System.Threading.Tasks.Task.Run(action);
+                Pump(() => task.IsCompleted);
+                task.Wait();
+            }, answers);
+        }
+
+        /// <summary>
+        /// Handles the window messages until the condition holds (a minute at the most)
         /// </summary>
         public static void Pump(Func<bool> until)
         {
-            var end = DateTime.Now.AddSeconds(10);
+            var end = DateTime.Now.AddSeconds(60);
             while (DateTime.Now < end)
             {
                 Application.DoEvents();
