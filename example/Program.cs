@@ -26,10 +26,12 @@ namespace Example
                     return WriteAsc(args.Skip(1).ToArray());
                 case "order-form":
                     return ShowOrderForm();
+                case "export-estimate":
+                    return ExportEstimate(args[1], args[2], args[3]);
                 default:
                     if (MellarelHost.Commands.Contains(command))
                         return new MellarelHost().Run(args);
-                    Console.Error.WriteLine("usage: Example order-form | asc FILEROOT [task:NAME] [part:DESC,NUMBER,COST,QTY,LIST] [labor:NAME,HOURS] ... | "
+                    Console.Error.WriteLine("usage: Example order-form | export-estimate ESTIMATE ASCFILE XSLT | asc FILEROOT [task:NAME] [part:DESC,NUMBER,COST,QTY,LIST] [labor:NAME,HOURS] ... | "
                         + string.Join(" | ", MellarelHost.Commands) + " ARGS (see README.md)");
                     return 2;
             }
@@ -49,6 +51,25 @@ namespace Example
                 DBUser = Environment.GetEnvironmentVariable("BACKEND_DB_USER") ?? "backend",
                 DBPassword = Environment.GetEnvironmentVariable("BACKEND_DB_PASSWORD") ?? "backend"
             };
+        }
+
+        /// <summary>
+        /// Exports the estimate file to an ASC file through the XSLT, as the host does, and waits for the export to finish
+        /// </summary>
+        public static int ExportEstimate(string estimateFilename, string ascFilename, string xsltFilename)
+        {
+            var exporter = new mellarel.AscOut.AscExporter();
+            bool finished = false;
+            exporter.FinishedEstimateExport += () => finished = true;
+            exporter.ExportEstimate(Path.GetFullPath(estimateFilename), Path.GetFullPath(ascFilename), Path.GetFullPath(xsltFilename));
+            while (!finished)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            exporter.CloseExportingDialog();
+            Console.WriteLine("FinishedEstimateExport: " + Path.GetFullPath(ascFilename));
+            return File.Exists(ascFilename) ? 0 : 1;
         }
 
         private static int ShowOrderForm()

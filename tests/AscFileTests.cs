@@ -45,6 +45,25 @@ namespace Tests
         }
 
         [Fact]
+        public void AnEstimateIsExportedThroughTheHostsXslt()
+        {
+            string estimate = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "estimate");
+            Ui.Answering(() => Assert.Equal(0, Example.Program.ExportEstimate(Path.Combine(estimate, "estimate.xml"), root + ".ASC", Path.Combine(estimate, "estimate-to-asc.xslt"))));
+            string asc = File.ReadAllText(root + ".ASC").Replace(Environment.NewLine, "\n");
+            Assert.StartsWith("NUM_TASKS=2\nTASK_NAME=Brakes\nPART_NAME=Front Brake Pads\nPART_NUMBER=BP-2040\n", asc);
+            Assert.Contains("TASK_NAME=Oil Change\nPART_NAME=Oil Filter\n", asc);
+        }
+
+        [Fact]
+        public void AFailingExportShowsItsMessageAndFinishes()
+        {
+            string badXslt = root + ".xslt";
+            File.WriteAllText(badXslt, "<xsl:stylesheet version='1.0' xmlns:xsl='http://www.w3.org/1999/XSL/Transform'><xsl:template match='/'><xsl:value-of select='(('/></xsl:template></xsl:stylesheet>");
+            Ui.Answering(() => Assert.Equal(1, Example.Program.ExportEstimate(badXslt, root + ".ASC", badXslt)), Ui.Answer(System.Windows.Forms.DialogResult.OK));
+            Assert.Contains(Ui.Messages, m => m.StartsWith("Estimate export failed with error:"));
+        }
+
+        [Fact]
         public void NothingToWriteLeavesAnEmptyFile()
         {
             File.WriteAllText(root + ".ASC", "old");
