@@ -6,11 +6,14 @@ cd "$(dirname "$0")"
 dotnet build BackEnd.slnx -c Release -nologo -v q
 export MONO_IOMAP=all PATH="$PWD/stubs/wsViewer:$PATH"
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-set +e
-xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -noshadow -parallel none | tee /tmp/backend-tests.log
-status=${PIPESTATUS[0]}
-set -e
+log=$(mktemp)
+status=0
+# the parts-ordering window in a process of its own: Mono's WinForms posts background work's results to the
+# first thread that made a WinForms context, and a program has one UI thread, the other tests several
+for selection in "-class Tests.OrderFormTests" "-noclass Tests.OrderFormTests"; do
+    xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -noshadow -noappdomain -parallel none $selection | tee -a "$log" || status=1
+done
 # the closing line in the plain form: N passed, N failed
-sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' /tmp/backend-tests.log | tail -1 |
-    awk '{ print "tests: " ($1 - $2 - $3 - $4) " passed, " ($2 + $3) " failed, " $4 " skipped" }'
+sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$log" |
+    awk '{ t += $1; e += $2; f += $3; s += $4 } END { print "tests: " (t - e - f - s) " passed, " (e + f) " failed, " s " skipped" }'
 exit $status

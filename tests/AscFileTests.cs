@@ -47,7 +47,7 @@ namespace Tests
         [Fact]
         public void AnEstimateIsExportedThroughTheHostsXslt()
         {
-            string estimate = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "estimate");
+            string estimate = Path.Combine(Path.GetDirectoryName(typeof(AscFileTests).Assembly.Location), "estimate");
             Ui.Answering(() => Assert.Equal(0, Example.Program.ExportEstimate(Path.Combine(estimate, "estimate.xml"), root + ".ASC", Path.Combine(estimate, "estimate-to-asc.xslt"))));
             string asc = File.ReadAllText(root + ".ASC").Replace(Environment.NewLine, "\n");
             Assert.StartsWith("NUM_TASKS=2\nTASK_NAME=Brakes\nPART_NAME=Front Brake Pads\nPART_NUMBER=BP-2040\n", asc);

@@ -88,6 +88,9 @@ namespace Tests
             finally
             {
                 timer.Dispose();
+                // dialogs left undisposed would be finalized at the end, where Mono cannot lay them out
+                foreach (Form form in seen.Where(f => !f.IsDisposed && !f.InvokeRequired))
+                    form.Dispose();
             }
             Assert.Null(error);
             Assert.Empty(queue);
