@@ -8,9 +8,9 @@ export MONO_IOMAP=all PATH="$PWD/stubs/wsViewer:$PATH"
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 log=$(mktemp)
 status=0
-# the parts-ordering window in a process of its own: Mono's WinForms posts background work's results to the
-# first thread that made a WinForms context, and a program has one UI thread, the other tests several
-for selection in "-class Tests.OrderFormTests" "-noclass Tests.OrderFormTests"; do
+# the windows with background workers each in a process of their own: Mono's WinForms posts the workers' results
+# to the first thread that made a WinForms context, and a program has one UI thread, the tests several
+for selection in "-class Tests.OrderFormTests" "-class Tests.PartialVehicleTests" "-noclass Tests.OrderFormTests -noclass Tests.PartialVehicleTests"; do
     xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -noshadow -noappdomain -parallel none $selection | tee -a "$log" || status=1
 done
 # the closing line in the plain form: N passed, N failed

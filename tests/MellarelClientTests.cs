@@ -180,5 +180,136 @@ namespace Tests
             Assert.Equal("YearsReturned", cached.Request(c => c.RequestYears(2))[0]);
             Assert.Equal(new[] { "2015", "2012" }, cached.Client.Years);
         }
+
+        private const string CONTENT = "/Information/Vehicles/Attributes/BaseVehicleID/5001/Content/";
+
+        private static string Text(string page)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(page, "<[^>]*>", " "), "\\s+", " ");
+        }
+
+        [Fact]
+        public void SpecificationsAreGroupedWithTheirDocumentsAndProcedures()
+        {
+            string page = Text(Page(host.Request(c => c.RequestSummaries(host.Vehicle(F150_VIN), "5", "51", "Specifications", 1, "Specifications"))));
+            Assert.Matches("Capacity Engine Oil .* 6.0 Quart", page);
+            Assert.Contains("Fill to the full mark.", page);
+            Assert.True(page.IndexOf("Capacity") < page.IndexOf("Turning Torque"));
+            Assert.Contains("Oil Drain Plug Qualifiers Base Value Notes 20 lb-ft", page);
+        }
+
+        [Fact]
+        public void FluidsOfTheSystemAndOfAnEstimate()
+        {
+            MotorVehicle f150 = host.Vehicle(F150_VIN);
+            string tab = Text(Page(host.Request(c => c.RequestSummaries(f150, "3", "", "Fluids", 1, "Fluids"))));
+            Assert.Contains("Brake Fluid", tab);
+            Assert.DoesNotContain("Engine Oil", tab);
+
+            object[] raised = null;
+            Ui.AnsweringInBackground(() => raised = host.Request(c => c.RequestDetails(f150, "EstimatedWorkTimes", "E100", "3", "31", 2, false)),
+                f => f.BeginInvoke(new Action(() => f.DialogResult = DialogResult.OK)));
+            string estimate = Page(raised);
+            // the fluid's row: its capacity and unit from the specification, its price
+            Assert.Matches("ewtFluidApp ewtItem' partId='77'.*partNumber='PM-20' price='[^']*8.95'", estimate);
+            Assert.Contains("defaultQuantity='12'", estimate);
+            Assert.Contains("vectorImages?applicationId=E100", estimate);
+        }
+
+        [Fact]
+        public void MaintenanceSchedulesByIntervalIndicatorAndSearch()
+        {
+            MotorVehicle f150 = host.Vehicle(F150_VIN);
+            string navigation = Text(Page(host.Request(c => c.RequestMaintenanceSchedulesNavigation(f150, "Normal", 1))));
+            Assert.Contains("7500 miles 30000 miles Indicators Oil life monitor low", navigation);
+
+            string interval = Text(Page(host.Request(c => c.RequestMaintenanceSchedulesLookup(f150, "Miles", "30000", "Normal", 2))));
+            Assert.Contains("Every 30,000 miles / 48,000 km / 36 mos", interval);
+            Assert.Contains("Engine Oil and Filter - Change", interval);
+            Assert.DoesNotContain("Tires - Rotate", interval);
+
+            Assert.Contains("Oil life monitor low", Text(Page(host.Request(c => c.RequestMaintenanceSchedulesLookup(f150, "Indicator", "Oil life monitor low", "Normal", 3)))));
+
+            string found = Text(Page(host.Request(c => c.RequestSummariesBySearchTerm(f150, "MaintenanceSchedules", "filter", 4, ""))));
+            Assert.Contains("Engine Oil and Filter - Change", found);
+            Assert.Contains("Engine Air Filter - Replace", found);
+            Assert.DoesNotContain("Tires", found);
+        }
+
+        [Fact]
+        public void DiagnosticCodesReferenceSetsAndSupportingTests()
+        {
+            MotorVehicle f150 = host.Vehicle(F150_VIN);
+            object[] raised = host.Request(c => c.RequestDTCReferenceSet(f150, "D300", host.DocsHandler, 1));
+            string[] files = ((string)raised[1]).Split('|');
+            Assert.Equal(2, files.Length);
+            Assert.All(files, f => Assert.StartsWith("%PDF", File.ReadAllText(f)));
+            Assert.EndsWith(": Flowchart", ((string)raised[2]).Split('|')[0]);
+
+            string tests = Page(host.Request(c => c.RequestDTCSAESystemTests(f150, "P|P03,P|P07", host.DocsHandler, 2)));
+            Assert.Equal(new[] { "T31", "T32", "T71" }, System.Text.RegularExpressions.Regex.Matches(tests, "applicationId=(\\w+)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value));
+        }
+
+        [Fact]
+        public void VectorImagesBecomePngsWithTheirPartLists()
+        {
+            object[] raised = host.Request(c => c.RequestVectorImages(host.Vehicle(F150_VIN), "E100", "EstimatedWorkTimes", host.DocsHandler, 1, 9));
+            Assert.Equal("Front brake assembly|Brake Lines", raised[2]);
+            Assert.Equal(9, raised[4]);
+            string first = ((string)raised[1]).Split('|')[0];
+            Assert.Contains("1. (BRF-1210) Brake Pad Set", File.ReadAllText(first));
+            Assert.Contains("2. (BRK-0230) Brake Hardware Kit <em>Front</em>", File.ReadAllText(first));
+            using (var png = System.Drawing.Image.FromFile(first.Replace(".html", ".png")))
+                Assert.Equal(3500, png.Width);
+        }
+
+        [Fact]
+        public void WiringDiagramDocumentsAndFollowedLinks()
+        {
+            MotorVehicle f150 = host.Vehicle(F150_VIN);
+            host.Request(c => c.RequestVehicleImage(f150, 0));
+            object[] raised = host.Request(c => c.RequestDocumentsViaDetail(CONTENT + "Details/Of/WiringDiagrams/W1", host.DocsHandler, 1));
+            Assert.Equal("Brake Lamps", raised[2]);
+            Assert.Contains("Stop lamp switch", File.ReadAllText(((string)raised[1]).Split('|')[1]));
+
+            raised = host.Request(c => c.FollowLink(f150, CONTENT + "Documents/Of/Specifications/SD1.png", "", true, 2));
+            Assert.Equal(true, raised[2]);
+            Assert.EndsWith("5001.Specifications.SD1.png", (string)raised[1]);
+            Assert.True(File.Exists((string)raised[1]));
+
+            string requested = Path.GetTempFileName();
+            raised = host.Request(c => c.FollowLink(f150, CONTENT + "Details/Of/TechnicalServiceBulletins/B1", requested, true, 3));
+            Assert.Equal(new object[] { "FollowLinkReturned", requested, false, 3 }, raised);
+            Assert.Contains("Replace the pads with revised pads.", File.ReadAllText(requested));
+
+            raised = host.Request(c => c.FollowDocumentLink(f150, CONTENT + "Documents/Of/Specifications/SD1.png", "Oil level", 4));
+            Assert.Equal("Oil level", raised[1]);
+            Assert.Contains("<h3>Oil level</h3>", File.ReadAllText((string)raised[2]));
+        }
+
+        [Fact]
+        public void AutoNavigationLetsTheUserPickAmongVehiclesOfOneMake()
+        {
+            object[] raised = null;
+            string secondEntry = null;
+            Ui.AnsweringInBackground(() => raised = host.Request(c => c.RequestAutoNavigation(F150_VIN, "Ford F-150", false, 1)),
+                f => f.BeginInvoke(new Action(() =>
+                {
+                    var vehicles = Ui.Field<ComboBox>(f, "cmboMotorVehicle");
+                    secondEntry = vehicles.GetItemText(vehicles.Items[1]);
+                    vehicles.SelectedIndex = 1;
+                    Ui.Call(f, "cmboMotorVehicle_SelectionChangeCommitted", null, EventArgs.Empty);
+                    Ui.Call(f, "btnDone_Click");
+                })));
+            Assert.Equal(new object[] { "AutoNavRequestReturned", true, "Ford F-150", 1 }, raised);
+            // each entry names what the vehicles do not share
+            Assert.Equal(" XLT  3.5L V6 GAS FI    Canada", secondEntry);
+            Assert.Equal("Canada", host.Client.Vehicles.Single().Country.Description);
+
+            // a single vehicle needs no choice; none found is no success
+            Assert.Equal(new object[] { "AutoNavRequestReturned", true, "fusion turbo", 2 }, host.Request(c => c.RequestAutoNavigation("", "fusion turbo", false, 2)));
+            Assert.Equal("1.5L L4 GAS TURBO", host.Client.Vehicles.Single().Engine.Description);
+            Assert.Equal(new object[] { "AutoNavRequestReturned", false, "", 3 }, host.Request(c => c.RequestAutoNavigation("ZZZZZZZZ", "no such car", false, 3)));
+        }
     }
 }

@@ -77,7 +77,7 @@ namespace MellarelService
         private void Handle(HttpListenerContext context)
         {
             var request = context.Request;
-            string path = request.Url.AbsolutePath;
+            string path = Uri.UnescapeDataString(request.Url.AbsolutePath);
             if (!IsSigned(request, path))
             {
                 Reply(context, 401, Error("Unauthorized", "The request's signature or date is not valid."));

@@ -287,7 +287,7 @@ namespace mellarel.WS
         "<VIN>" + Vin + "</VIN></VehicleProfile>";
     }
 
-    internal string FinalizationDescription
+    public string FinalizationDescription
     {
       get
       {
