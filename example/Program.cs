@@ -26,12 +26,16 @@ namespace Example
                     return WriteAsc(args.Skip(1).ToArray());
                 case "order-form":
                     return ShowOrderForm();
+                case "check-version":
+                    return CheckVersion(args[1], args[2]);
+                case "waiting-form":
+                    return ShowWaitingForm();
                 case "export-estimate":
                     return ExportEstimate(args[1], args[2], args[3]);
                 default:
                     if (MellarelHost.Commands.Contains(command))
                         return new MellarelHost().Run(args);
-                    Console.Error.WriteLine("usage: Example order-form | export-estimate ESTIMATE ASCFILE XSLT | asc FILEROOT [task:NAME] [part:DESC,NUMBER,COST,QTY,LIST] [labor:NAME,HOURS] ... | "
+                    Console.Error.WriteLine("usage: Example order-form | check-version VERSION FOLDER | waiting-form | export-estimate ESTIMATE ASCFILE XSLT | asc FILEROOT [task:NAME] [part:DESC,NUMBER,COST,QTY,LIST] [labor:NAME,HOURS] ... | "
                         + string.Join(" | ", MellarelHost.Commands) + " ARGS (see README.md)");
                     return 2;
             }
@@ -51,6 +55,33 @@ namespace Example
                 DBUser = Environment.GetEnvironmentVariable("BACKEND_DB_USER") ?? "backend",
                 DBPassword = Environment.GetEnvironmentVariable("BACKEND_DB_PASSWORD") ?? "backend"
             };
+        }
+
+        /// <summary>
+        /// The host's version check as it starts; the update server is reached through the http_proxy setting
+        /// </summary>
+        public static int CheckVersion(string installedVersion, string insightDir)
+        {
+            var checker = new mellarel.VersionControl.UpdateChecker();
+            checker.CheckVersion(installedVersion, insightDir, false);
+            Console.WriteLine("ShouldAllowContinue: " + checker.ShouldAllowContinue());
+            Console.WriteLine("ShouldLaunchUpdater: " + checker.ShouldLaunchUpdater());
+            Console.WriteLine("GetUpdaterFilename: " + checker.GetUpdaterFilename());
+            Console.WriteLine("GetUpdaterPath: " + checker.GetUpdaterPath());
+            return checker.ShouldAllowContinue() ? 0 : 1;
+        }
+
+        /// <summary>
+        /// Shows the waiting form for two seconds, as the host does while it works
+        /// </summary>
+        private static int ShowWaitingForm()
+        {
+            var checker = new mellarel.VersionControl.UpdateChecker();
+            checker.DisplayWaitingForm();
+            System.Threading.Thread.Sleep(2000);
+            checker.CloseWaitingForm();
+            Console.WriteLine("waiting form closed");
+            return 0;
         }
 
         /// <summary>
