@@ -19,12 +19,14 @@ namespace Example
     {
         public static readonly string[] Commands = { "test", "years", "makes", "models", "engines", "countries", "vin", "term", "partial", "autonav",
             "image", "taxonomies", "summaries", "related", "search", "details", "recalls", "maint-nav", "maint-lookup",
-            "docs", "dtc-refset", "dtc-tests", "vector", "follow", "follow-doc" };
+            "docs", "dtc-refset", "dtc-tests", "vector", "follow", "follow-doc", "pdf-html", "pdf-docs", "pdf-maint", "pdf-combine" };
 
         private readonly AutoResetEvent _raised = new AutoResetEvent(false);
         private object[] _lastArgs;
 
+        public mellarel.Settings Settings { get; private set; }
         public MellarelClient Client { get; private set; }
+        public mellarel.PdfWriter.PdfWriter PdfWriter { get; private set; }
         public RelatedDocsHandler DocsHandler { get; private set; }
 
         /// <summary>
@@ -48,16 +50,28 @@ namespace Example
 
         public MellarelHost(mellarel.Settings settings)
         {
+            Settings = settings;
             Client = new MellarelClient();
             Client.SetSettings(settings);
             DocsHandler = new RelatedDocsHandler();
             DocsHandler.Init(settings.TempPath);
-            foreach (EventInfo info in typeof(MellarelClient).GetEvents())
+            PdfWriter = new mellarel.PdfWriter.PdfWriter();
+            PdfWriter.Init("", settings.TempPath);
+            Attach(Client);
+            Attach(PdfWriter);
+        }
+
+        /// <summary>
+        /// Prints each event of the source, as the host's handlers receive them
+        /// </summary>
+        private void Attach(object source)
+        {
+            foreach (EventInfo info in source.GetType().GetEvents())
             {
                 var parameters = info.EventHandlerType.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType, p.Name)).ToArray();
                 var call = Expression.Call(Expression.Constant(this), typeof(MellarelHost).GetMethod("OnEvent", BindingFlags.NonPublic | BindingFlags.Instance),
                     Expression.Constant(info.Name), Expression.NewArrayInit(typeof(object), parameters.Select(p => Expression.Convert(p, typeof(object)))));
-                info.AddEventHandler(Client, Expression.Lambda(info.EventHandlerType, call, parameters).Compile());
+                info.AddEventHandler(source, Expression.Lambda(info.EventHandlerType, call, parameters).Compile());
             }
         }
 
@@ -73,8 +87,16 @@ namespace Example
         /// </summary>
         public object[] Request(Action<MellarelClient> request)
         {
+            return Write(w => request(Client));
+        }
+
+        /// <summary>
+        /// Has the PDF writer write and waits for its event
+        /// </summary>
+        public object[] Write(Action<mellarel.PdfWriter.PdfWriter> write)
+        {
             _raised.Reset();
-            request(Client);
+            write(PdfWriter);
             if (!_raised.WaitOne(TimeSpan.FromSeconds(60)))
                 throw new TimeoutException("no event");
             return _lastArgs;
@@ -146,8 +168,35 @@ namespace Example
                 case "vector": Request(c => c.RequestVectorImages(v(a[0]), a[1], a[2], DocsHandler, 0, 1)); break;
                 case "follow": Request(c => c.FollowLink(v(a[0]), a[1], a.Length > 2 ? a[2] : Path.GetTempFileName(), true, 0)); break;
                 case "follow-doc": Request(c => c.FollowDocumentLink(v(a[0]), a[1], a.Length > 2 ? a[2] : "Document", 0)); break;
+                case "pdf-html": PdfOfPage(v(a[0]), a[1]); break;
+                case "pdf-docs": Request(c => c.RequestDTCReferenceSet(v(a[0]), a[1], DocsHandler, 0)); Write(w => w.GeneratePdfForDocs(Client, DocsHandler, a[2], 1)); break;
+                case "pdf-maint": PdfOfMaintenance(v(a[0]), a[1]); break;
+                case "pdf-combine": string[] pdfs = a.Skip(1).ToArray(); Console.WriteLine("CombinePdfs: " + PdfWriter.CombinePdfs(a[0], ref pdfs)); break;
             }
             return _lastArgs != null && (string)_lastArgs[0] == "ExceptionThrown" ? 1 : 0;
+        }
+
+        /// <summary>
+        /// The specifications page of the vehicle with the documents it links to, in one PDF
+        /// </summary>
+        public object[] PdfOfPage(MotorVehicle vehicle, string pdfFilename)
+        {
+            string page = (string)Request(c => c.RequestSummaries(vehicle, "5", "51", "Specifications", 0, "Specifications"))[1];
+            // the host records the documents that the page links to
+            DocsHandler.Init(Settings.TempPath);
+            foreach (System.Text.RegularExpressions.Match link in System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(page), "mellarelLinkDocument://\\?fullLink=([^&]*)&documentName=([^\"]*)"))
+                DocsHandler.AddDocLink(link.Groups[1].Value, Uri.UnescapeDataString(link.Groups[2].Value));
+            return Write(w => w.GeneratePdfForHtml(Client, DocsHandler, page, pdfFilename, 1));
+        }
+
+        /// <summary>
+        /// The maintenance schedules at 30,000 miles: the page's body in a PDF
+        /// </summary>
+        public object[] PdfOfMaintenance(MotorVehicle vehicle, string pdfFilename)
+        {
+            string page = File.ReadAllText((string)Request(c => c.RequestMaintenanceSchedulesLookup(vehicle, "Miles", "30000", "Normal", 0))[1]);
+            int start = page.IndexOf("<table>");
+            return Write(w => w.GeneratePdfForMaintHtmlString(page.Substring(start, page.LastIndexOf("</body>") - start), pdfFilename, 1));
         }
 
         /// <summary>
