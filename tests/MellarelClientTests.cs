@@ -205,6 +205,7 @@ namespace Tests
             string tab = Text(Page(host.Request(c => c.RequestSummaries(f150, "3", "", "Fluids", 1, "Fluids"))));
             Assert.Contains("Brake Fluid", tab);
             Assert.DoesNotContain("Engine Oil", tab);
+            Assert.Contains("Brake Fluid", Text(Page(host.Request(c => c.RequestSummariesRelatedTo(f150, "E100", "Fluids", "EstimatedWorkTimes", 3, "Fluids")))));
 
             object[] raised = null;
             Ui.AnsweringInBackground(() => raised = host.Request(c => c.RequestDetails(f150, "EstimatedWorkTimes", "E100", "3", "31", 2, false)),
