@@ -164,7 +164,7 @@ namespace Tests
             Assert.Equal("R", Status(edited));
             int row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["colRPartNumber"].Value == "WB-3").Index;
             Ui.Answering(() => Ui.Call(form, "dgvReceiveParts_CellMouseDoubleClick", null, new DataGridViewCellMouseEventArgs(1, row, 0, 0, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0))),
-                Ui.Click("&Delete"), Ui.Answer(DialogResult.Yes));
+                Ui.Click("&Delete"));
             Assert.Equal("deleted", Status(deleted));
             Assert.Equal("O", Status(tooOld));
             Assert.Equal(0, grid.Rows.Count);

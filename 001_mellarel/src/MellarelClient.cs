@@ -637,7 +637,7 @@ namespace mellarel
         /// </summary>
         private string WritePage(string name, Action<FileStream> write)
         {
-            string outFilename = Path.Combine(_settings.TempPath, name + "." + Guid.NewGuid().ToString("N") + HTML_FILE_EXT);
+            string outFilename = Path.Combine(_settings.TempPath, name + "." + Guid.NewGuid().ToString("N") + MellarelFileInfo.HTML_FILE_EXT);
             WFileUtils.StreamFileWithLock(outFilename, write, false);
             return outFilename;
         }
@@ -651,8 +651,6 @@ namespace mellarel
         {
             return xml.StartsWith(WSClient.XML_PREFIX) ? xml.Substring(WSClient.XML_PREFIX.Length) : xml;
         }
-
-        private const string HTML_FILE_EXT = ".html";
 
         #endregion
     }

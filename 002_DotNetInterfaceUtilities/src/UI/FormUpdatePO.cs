@@ -31,15 +31,5 @@ namespace DotNetInterfaceUtilities.UI {
         private void btnReceive_Click(object sender, EventArgs e) {
             UpdatedPO = new PartOrderDetail { ReceivedQty = nudReceivedQty.Value, ReceivedDate = dtpReceived.Value, Status = 'R' };
         }
-
-        /// <summary>
-        /// Handles the click event of the Delete button
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void btnDelete_Click(object sender, EventArgs e) {
-            if (CenteredMessageBox.Show(this, "Are you sure you would like to delete this order?", "Confirm", MessageBoxButtons.YesNo, MessageBoxIcon.None, MessageBoxDefaultButton.Button2) != DialogResult.Yes)
-                DialogResult = DialogResult.None;
-        }
     }
 }
