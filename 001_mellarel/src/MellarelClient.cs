@@ -216,7 +216,7 @@ namespace mellarel
                 }
                 catch (Exception ex)
                 {
-                    TestReturned?.Invoke(false, Innermost(ex).Message, queryId);
+                    TestReturned?.Invoke(false, ex.GetInnerMostException().Message, queryId);
                 }
             });
         }
@@ -592,23 +592,16 @@ namespace mellarel
                     }
                     catch (Exception ex)
                     {
-                        if (Innermost(ex).Message != AVE_HANDLED)
+                        if (ex.GetInnerMostException().Message != AVE_HANDLED)
                             throw;
                     }
                 }
             }).ContinueWith(t =>
             {
-                Exception ex = Innermost(t.Exception);
+                Exception ex = t.Exception.GetInnerMostException();
                 log.Error(ex.Message + ex.StackTrace);
                 ExceptionThrown?.Invoke(ex.Message, queryId);
             }, TaskContinuationOptions.OnlyOnFaulted);
-        }
-
-        private static Exception Innermost(Exception ex)
-        {
-            while (ex.InnerException != null)
-                ex = ex.InnerException;
-            return ex;
         }
 
         private void WriteSummaries(MotorVehicle vehicle, string ofType, string summaries, string title, int queryId)

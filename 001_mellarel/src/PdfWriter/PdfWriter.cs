@@ -131,9 +131,7 @@ namespace mellarel.PdfWriter
             {
                 if (t.IsFaulted)
                 {
-                    Exception ex = t.Exception;
-                    while (ex.InnerException != null)
-                        ex = ex.InnerException;
+                    Exception ex = t.Exception.GetInnerMostException();
                     log.Error(ex.Message + ex.StackTrace);
                     FailedPdfGeneration?.Invoke(itemId, ex.Message);
                 }
