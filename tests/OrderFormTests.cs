@@ -106,6 +106,7 @@ namespace Tests
             Assert.Equal((decimal)firstQty, Sql("SELECT COUNT(*) FROM PartOrders WHERE Id = @0", first) == 1 ? new DBAccess(settings).ReadOrders(null, null, firstStatus[0]).Single(o => o.Id == first).Qty : 0);
             // the ordered parts are recorded on their work orders, and leave the list
             Assert.Equal(answer == DialogResult.Cancel ? 0 : 1, Sql("SELECT COUNT(*) FROM WorkOrderParts WHERE WONumber = 'WO 1' AND PartNumber = 'BP-2' AND PONumber LIKE 'PO%'"));
+            Assert.Equal(3, Sql("SELECT SUM(Qty) FROM WorkOrderParts WHERE PartNumber = 'OF-1'")); // the work orders keep their quantities
             Assert.Equal(answer == DialogResult.Cancel ? 3 : answer == DialogResult.No ? 2 : 0, grid.Rows.Count);
         }
 

@@ -70,8 +70,8 @@ namespace DotNetInterfaceUtilities
         /// </summary>
         public void RecordOrderedPartToShopData(PartOrderDetail part, ref bool success)
         {
-            int updated = Execute("UPDATE WorkOrderParts SET PONumber = @po, Qty = @qty, OrderedDate = @date WHERE WONumber = @wo AND PartNumber = @pn",
-                new { po = part.PONumber, qty = part.Qty, date = part.OrderDate ?? DateTime.Now, wo = part.WOInfo, pn = part.PartNumber });
+            int updated = Execute("UPDATE WorkOrderParts SET PONumber = @po, OrderedDate = @date WHERE WONumber = @wo AND PartNumber = @pn",
+                new { po = part.PONumber, date = part.OrderDate ?? DateTime.Now, wo = part.WOInfo, pn = part.PartNumber });
             if (updated == 0)
                 success = false;
         }
