@@ -238,6 +238,14 @@ namespace Tests
         }
 
         [Fact]
+        public void ASearchTermKeepsOnlyTheCodesThatHoldIt()
+        {
+            string found = Text(Page(host.Request(c => c.RequestSummariesBySearchTerm(host.Vehicle(F150_VIN), "DiagnosticTroubleCodes", "p0300", 1, ""))));
+            Assert.Contains("P0300 - Random Misfire", found);
+            Assert.DoesNotContain("P0700", found);
+        }
+
+        [Fact]
         public void DiagnosticCodesReferenceSetsAndSupportingTests()
         {
             MotorVehicle f150 = host.Vehicle(F150_VIN);

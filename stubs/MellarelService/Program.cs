@@ -244,10 +244,15 @@ namespace MellarelService
         }
 
         /// <summary>
-        /// An item answers a query when each of its filters that the query names has the query's value
+        /// An item answers a query when each of its filters that the query names has the query's value; one without a
+        /// SearchTerm filter answers a search term where each of its words occurs in the item's text
         /// </summary>
         private static bool IsFor(XElement item, Dictionary<string, string> query)
         {
+            string text = string.Join(" ", item.DescendantNodes().OfType<XText>().Select(t => t.Value));
+            if (item.Attribute("SearchTerm") == null && query.ContainsKey("SearchTerm")
+                && !query["SearchTerm"].Split(' ').All(w => text.IndexOf(w, StringComparison.OrdinalIgnoreCase) >= 0))
+                return false;
             return item.Attributes().All(a => !query.ContainsKey(a.Name.LocalName) || query[a.Name.LocalName] == a.Value
                 || a.Value.Split(' ').Contains(query[a.Name.LocalName]));
         }
