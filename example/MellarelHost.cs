@@ -23,6 +23,7 @@ namespace Example
 
         private readonly AutoResetEvent _raised = new AutoResetEvent(false);
         private object[] _lastArgs;
+        private bool _exitOnException;
 
         public mellarel.Settings Settings { get; private set; }
         public MellarelClient Client { get; private set; }
@@ -99,6 +100,8 @@ namespace Example
             write(PdfWriter);
             if (!_raised.WaitOne(TimeSpan.FromSeconds(60)))
                 throw new TimeoutException("no event");
+            if (_exitOnException && (string)_lastArgs[0] == "ExceptionThrown")
+                Environment.Exit(1); // a command stops at its first failed request
             return _lastArgs;
         }
 
@@ -145,6 +148,7 @@ namespace Example
         {
             string[] a = args.Skip(1).ToArray();
             Func<string, MotorVehicle> v = Vehicle;
+            _exitOnException = true;
             switch (args[0])
             {
                 case "test": Request(c => c.RequestTest(0)); Console.WriteLine("CanConnect: " + Client.CanConnect(true)); break;
