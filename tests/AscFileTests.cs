@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -52,6 +53,17 @@ namespace Tests
             string asc = File.ReadAllText(root + ".ASC").Replace(Environment.NewLine, "\n");
             Assert.StartsWith("NUM_TASKS=2\nTASK_NAME=Brakes\nPART_NAME=Front Brake Pads\nPART_NUMBER=BP-2040\n", asc);
             Assert.Contains("TASK_NAME=Oil Change\nPART_NAME=Oil Filter\n", asc);
+        }
+
+        [Fact]
+        public void TheExportingDialogShowsAgainAfterItWasClosed()
+        {
+            var exporter = new mellarel.AscOut.AscExporter();
+            exporter.DisplayExportingDialog();
+            exporter.CloseExportingDialog();
+            exporter.DisplayExportingDialog();
+            Assert.Contains(System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>(), f => f is mellarel.AscOut.ExportingDialog && f.Visible);
+            exporter.CloseExportingDialog();
         }
 
         [Fact]

@@ -195,7 +195,8 @@ namespace Tests
             Assert.Matches("Capacity Engine Oil .* 6.0 Quart", page);
             Assert.Contains("Fill to the full mark.", page);
             Assert.True(page.IndexOf("Capacity") < page.IndexOf("Turning Torque"));
-            Assert.Contains("Oil Drain Plug Qualifiers Base Value Notes 20 lb-ft", page);
+            // the plug's first application has no value: the table's columns come from the next
+            Assert.Contains("Oil Drain Plug Qualifiers Base Value Notes Steel pan 20 lb-ft", page);
         }
 
         [Fact]
@@ -228,8 +229,14 @@ namespace Tests
             Assert.Contains("Every 30,000 miles / 48,000 km / 36 mos", interval);
             Assert.Contains("Engine Oil and Filter - Change", interval);
             Assert.DoesNotContain("Tires - Rotate", interval);
+            // each schedule of an application with its own notes
+            Assert.Contains("At 30,000 miles / 48,000 km / 0 mos Replace the drain plug gasket.", interval);
 
-            Assert.Contains("Oil life monitor low", Text(Page(host.Request(c => c.RequestMaintenanceSchedulesLookup(f150, "Indicator", "Oil life monitor low", "Normal", 3)))));
+            // the indicator's schedules differ by wheelbase: the user picks the long one
+            object[] raised = null;
+            Ui.AnsweringInBackground(() => raised = host.Request(c => c.RequestMaintenanceSchedulesLookup(f150, "Indicator", "Oil life monitor low", "Normal", 3)),
+                f => f.BeginInvoke(new Action(() => { Ui.Field<ListBox>(f, "lbOptions").SelectedIndex = 1; f.DialogResult = DialogResult.OK; })));
+            Assert.Contains("Oil life monitor low Long wheelbase: every 5,000 miles.", Text(Page(raised)));
 
             string found = Text(Page(host.Request(c => c.RequestSummariesBySearchTerm(f150, "MaintenanceSchedules", "filter", 4, ""))));
             Assert.Contains("Engine Oil and Filter - Change", found);
@@ -319,6 +326,11 @@ namespace Tests
             Assert.Equal(new object[] { "AutoNavRequestReturned", true, "fusion turbo", 2 }, host.Request(c => c.RequestAutoNavigation("", "fusion turbo", false, 2)));
             Assert.Equal("1.5L L4 GAS TURBO", host.Client.Vehicles.Single().Engine.Description);
             Assert.Equal(new object[] { "AutoNavRequestReturned", false, "", 3 }, host.Request(c => c.RequestAutoNavigation("ZZZZZZZZ", "no such car", false, 3)));
+
+            // the VIN's vehicles, where the description finds none
+            Ui.AnsweringInBackground(() => raised = host.Request(c => c.RequestAutoNavigation(F150_VIN, "no such car", false, 4)),
+                f => f.BeginInvoke(new Action(() => Ui.Call(f, "btnDone_Click"))));
+            Assert.Equal(new object[] { "AutoNavRequestReturned", true, F150_VIN, 4 }, raised);
         }
     }
 }

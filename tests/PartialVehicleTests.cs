@@ -26,10 +26,11 @@ namespace Tests
             var partial = new MotorVehicle { Year = "2015" };
             partial.Make = new Make("Ford");
             partial.Model = new Model("F-150");
+            partial.Engine = new Engine("5.0l v8 gas fi");
             Ui.AnsweringInBackground(() => Host.Request(c => c.RequestVehiclesByPartialVehicle(partial, false, 1)),
                 f => f.BeginInvoke(new Action(() =>
                 {
-                    // year, make and model follow from the texts; the user picks the submodel, the rest follows
+                    // year, make, model and engine follow from the texts; the user picks the submodel, the country follows
                     var subModels = Ui.Field<ComboBox>(f, "cmboSubModel");
                     var timer = new Timer { Interval = 50 };
                     timer.Tick += (s, e) =>

@@ -98,6 +98,13 @@ namespace Tests
             Ui.Pump(() => Application.OpenForms.OfType<DotNetInterfaceUtilities.UI.WaitingForm>().Any(f => f.Visible));
             checker.CloseWaitingForm();
             Ui.Pump(() => !Application.OpenForms.OfType<DotNetInterfaceUtilities.UI.WaitingForm>().Any());
+
+            // closed as soon as it is asked for: it does not stay
+            checker.DisplayWaitingForm();
+            checker.CloseWaitingForm();
+            DateTime end = DateTime.Now.AddSeconds(3);
+            Ui.Pump(() => DateTime.Now > end);
+            Assert.DoesNotContain(Application.OpenForms.OfType<DotNetInterfaceUtilities.UI.WaitingForm>(), f => f.Visible);
         }
     }
 }

@@ -231,7 +231,7 @@ namespace mellarel
 
             if (el.Element("Qualifiers") != null)
             {
-                var qualifierInfos = el.Element("Qualifiers").Elements("QualifierInfo").OrderBy(x => x.Element("Sequence").Value);
+                var qualifierInfos = el.Element("Qualifiers").Elements("QualifierInfo").OrderBy(x => int.Parse(x.Element("Sequence").Value));
                 foreach (var qualifierInfo in qualifierInfos)
                 {
                     str.Append(qualifierInfo.Element("Description").Value + " - ");

@@ -52,7 +52,7 @@ namespace mellarel.AscOut
 
         public void DisplayExportingDialog()
         {
-            if (_progressDialog == null)
+            if (_progressDialog == null || _progressDialog.IsDisposed)
             {
                 _progressDialog = new ExportingDialog();
             }

@@ -46,11 +46,11 @@ namespace mellarel.Docs
             }
             else
             {
-                itemName = xExhibit.Element("Caption").Value;
+                itemName = xExhibit.Element("Caption").Value + " - ";
             }
-            string exhibitCaption = itemName + " - " + xExhibit.Element("Type").Element("Description").Value;
+            string exhibitCaption = itemName + xExhibit.Element("Type").Element("Description").Value;
 
-            IEnumerable<XElement> docs = from doc in xExhibit.Element("Documents").Elements("ContentDocument") orderby doc.Element("Sequence").Value select doc;
+            IEnumerable<XElement> docs = from doc in xExhibit.Element("Documents").Elements("ContentDocument") orderby int.Parse(doc.Element("Sequence").Value) select doc;
             int seq = 0;
             foreach (XElement doc in docs)
             {

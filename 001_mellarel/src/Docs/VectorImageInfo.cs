@@ -142,8 +142,10 @@ namespace mellarel.Docs
             {
                 callbackMethod = new Action<FileStream>((fsOut) =>
                 {
-                    var img = System.Drawing.Image.FromFile(_downloadedFilename);
-                    img.Save(fsOut, System.Drawing.Imaging.ImageFormat.Png);
+                    using (var img = System.Drawing.Image.FromFile(_downloadedFilename))
+                    {
+                        img.Save(fsOut, System.Drawing.Imaging.ImageFormat.Png);
+                    }
                 });
             }
 

@@ -86,7 +86,7 @@ namespace mellarel.HtmlOut
                 WFileUtils.Append(fsOut, "</td>");
 
                 WFileUtils.Append(fsOut, "<td>");
-                WFileUtils.Append(fsOut, xApp.Element("Items").Element("MaintenanceSchedule").GetNotes());
+                WFileUtils.Append(fsOut, schedule.GetNotes());
                 WFileUtils.Append(fsOut, "</td></tr>");
             }
         }

@@ -342,7 +342,7 @@ namespace mellarel.Specifications
                 foreach (var docSet in groupedByDocSet)
                 {
                     var docSetDocs = docSet.Element("Documents").Elements("ContentDocument");
-                    foreach (var docSetDoc in docSetDocs.OrderBy(x => x.Element("Sequence").Value))
+                    foreach (var docSetDoc in docSetDocs.OrderBy(x => int.Parse(x.Element("Sequence").Value)))
                     {
                         var docLinks = GetDocLinks(docSetDoc, specApp, perDocNotes, fullNameLinks);
                         perDocLinks.AddRange(docLinks);
@@ -356,7 +356,7 @@ namespace mellarel.Specifications
 
                 //get the Service Procedures info
                 var group = specApp.Element("ServiceProcedures").Elements("ServiceProcedure");
-                foreach (var serviceProc in group.OrderBy(x => x.Element("Sequence").Value))
+                foreach (var serviceProc in group.OrderBy(x => int.Parse(x.Element("Sequence").Value)))
                 {
                     serviceProcs.Add(serviceProc.ToString());
                 }
@@ -421,8 +421,11 @@ namespace mellarel.Specifications
                 var fullLinkText = specQualifier + " : " + link.Element("Rel").Value.Replace("SpecificationsDocument", "Specifications Document");
                 string customProtocolTag = "<a class=\"linkedDoc\" href=\"mellarelLinkDocument://?fullLink=" + link.Element("Href").Value + fileType + "&documentName=" + fullLinkText.Replace(" ", "%20") + "\">";
                 docLinks.Add(customProtocolTag + (linkTextCounter++).ToString() + @"</a>");
-                notes.Add(doc.GetNotes());
                 fullNameLinks.Add(customProtocolTag + fullLinkText + @"</a>");
+            }
+            if (docLinks.Count > 0)
+            {
+                notes.Add(doc.GetNotes());
             }
             return docLinks;
         }
@@ -447,8 +450,8 @@ namespace mellarel.Specifications
                 //if items have values, populate the table
                 if (itemGrouping.Count() > 0)
                 {
-                    //build headers from the first spec
-                    if (i == 0)
+                    //build headers from the first spec with items
+                    if (valueLists.Count == 0)
                     {
                         var parameters = itemGrouping.First().Element("ExtendedParameters").Elements("Parameter").OrderBy(x => x.Element("Name").Value);
                         foreach (var param in parameters)

@@ -60,13 +60,16 @@ namespace mellarel.VersionControl
         // waiting form, displayed while the updates are being downloaded
         private WaitingForm _waitingForm;
 
+        // the task that makes and shows the waiting form
+        private Task _waitingTask;
+
 
         /// <summary>
         /// Display waiting form
         /// </summary>
         public void DisplayWaitingForm()
         {
-            Task.Factory.StartNew(() =>
+            _waitingTask = Task.Factory.StartNew(() =>
             {
                 if (_waitingForm == null || _waitingForm.IsDisposed)
                 {
@@ -80,6 +83,8 @@ namespace mellarel.VersionControl
                 else
                 {
                     _waitingForm.ShowDialog();
+                    // closed: the next display makes a form of its own thread
+                    _waitingForm.Dispose();
                 }
             });
         }
@@ -89,6 +94,12 @@ namespace mellarel.VersionControl
         /// </summary>
         public void CloseWaitingForm()
         {
+            // a form still to be shown is closed on its own thread once it is there
+            while (_waitingTask != null && !_waitingTask.IsCompleted && (_waitingForm == null || !_waitingForm.IsHandleCreated))
+            {
+                System.Threading.Thread.Sleep(10);
+            }
+
             if (_waitingForm == null)
             {
                 return;
@@ -97,6 +108,7 @@ namespace mellarel.VersionControl
             if (_waitingForm.InvokeRequired)
             {
                 _waitingForm.Invoke(new Action(() => _waitingForm.Close()));
+                _waitingTask.Wait();
             }
             else
             {

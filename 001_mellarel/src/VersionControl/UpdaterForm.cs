@@ -130,6 +130,7 @@ namespace mellarel.VersionControl
         /// </summary>
         private void client_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            ((WebClient)sender).Dispose();
             if (e.Cancelled || e.Error != null)
             {
                 DialogResult = DialogResult.Cancel;

@@ -55,7 +55,7 @@ namespace mellarel.WS
 
     public bool MatchesAAIA(AAIAVehicle veh)
     {
-      return Description.ToUpper().Contains(veh.EngDesg.ToUpper());
+      return (Description ?? InitialDesc).ToUpper().Contains(veh.EngDesg.ToUpper());
     }
   }
 }

@@ -68,6 +68,7 @@ namespace mellarel.WS
       Id = model.Id;
       Description = model.Description;
       InitialDesc = model.InitialDesc;
+      _descList = model._descList;
       _subModels = new List<SubModel>();
       _subModels.Add(new SubModel(subModel));
       _selectedSubModel = 0;

@@ -215,7 +215,7 @@ namespace mellarel.WS
           CheckAttribute(attributes, wsClient, "SP", "Springs", "SpringInfo");
           CheckAttribute(attributes, wsClient, "ST", "Steering", "SteeringInfo");
           CheckAttribute(attributes, wsClient, "TR", "Transmissions", "TransmissionInfo");
-          CheckAttribute(attributes, wsClient, "WB", "Wheel", "WheelBaseInfo");
+          CheckAttribute(attributes, wsClient, "WB", "WheelBases", "WheelBaseInfo");
         }
       }
     }

@@ -46,8 +46,8 @@ namespace mellarel.WS
 
       // Choice order: with no VIN results the description list is used. Exactly one VIN result
       // wins; otherwise a single description result wins; otherwise the shorter list wins, with
-      // ties going to description. For example, 3 VIN vehicles and 5 description vehicles return
-      // the VIN list.
+      // ties going to description and an empty description list losing. For example, 3 VIN
+      // vehicles and 5 description vehicles return the VIN list.
       if(vinVehicles == null || vinVehicles.Count() == 0)
       {
         if(descVehicles == null || descVehicles.Count() == 0)
@@ -76,7 +76,7 @@ namespace mellarel.WS
         else
         {
           // This logic will return the shortest list, as the longest list is held by the faulty one
-          if(descVehicles == null || vinVehicles.Count() < descVehicles.Count())
+          if(descVehicles == null || descVehicles.Count() == 0 || vinVehicles.Count() < descVehicles.Count())
           {
             criteriaUsed = vin;
             return vinVehicles;

@@ -92,7 +92,7 @@ namespace mellarel.WS
 
         internal MotorVehicle[] GetVehiclesByTerm(string term, bool limitByEWT)
         {
-            string urlParamString = "?" + "SearchTerm=" + term;
+            string urlParamString = "?" + "SearchTerm=" + Uri.EscapeDataString(term);
             if (limitByEWT)
                 urlParamString += "&" + "withRel=EWT";
             string response = DownloadWithPaging(null, "/Information/Vehicles/Search/ByTerm", urlParamString);
@@ -198,7 +198,7 @@ namespace mellarel.WS
         {
             string uri = UrlPrefix(vehicle.BaseVehicleId) + "Summaries/Of/" + ofType;
             string paramsBase = vehicle.GetQueryParamsBase();
-            if (!String.IsNullOrWhiteSpace(searchTerm)) paramsBase += "&SearchTerm=" + searchTerm;
+            if (!String.IsNullOrWhiteSpace(searchTerm)) paramsBase += "&SearchTerm=" + Uri.EscapeDataString(searchTerm);
             string xml = DownloadWithPaging(vehicle, uri, paramsBase);
             return xml;
         }

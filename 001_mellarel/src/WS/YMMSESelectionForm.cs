@@ -602,11 +602,11 @@ namespace mellarel.WS
         var engines = (List<Engine>)e.Result;
         cmboEngine.DataSource = engines;
         cmboEngine.DisplayMember = "Description";
-        // A case-insensitive match selects the engine and stores it directly on _selectedVehicle.
+        // A case-insensitive match selects the engine and commits it, as a user's choice is.
         if (_aswVehicle.Engine != null && !string.IsNullOrEmpty(_aswVehicle.Engine) && engines.Select(en => en.Description).Contains(_aswVehicle.Engine, StringComparer.OrdinalIgnoreCase))
         {
           cmboEngine.SelectedIndex = engines.Select(m => m.Description).ToList().FindIndex(en => en.Equals(_aswVehicle.Engine, StringComparison.OrdinalIgnoreCase));
-          _selectedVehicle.Engine = (Engine)cmboEngine.SelectedItem;
+          CommitEngine();
         }
         else if (engines.Count > 1)
         {
@@ -632,6 +632,9 @@ namespace mellarel.WS
 
       cmboEngine.DataSource = null;
       cmboEngine.Enabled = false;
+
+      cmboCountry.DataSource = null;
+      cmboCountry.Enabled = cmboCountry.Visible = false;
     }
 
     private void cmboEngine_SelectionChangeCommitted(object sender, EventArgs e)

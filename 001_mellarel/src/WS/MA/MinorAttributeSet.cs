@@ -24,7 +24,7 @@ namespace mellarel.WS.MA
             { "Springs", a => new SpringTypeAttribute(a) },
             { "Steering", a => new SteeringTypeAttribute(a) },
             { "Transmissions", a => new TransmissionTypeAttribute(a) },
-            { "Wheel", a => new WheelBaseAttribute(a) },
+            { "WheelBases", a => new WheelBaseAttribute(a) },
         };
 
         private readonly List<MinorAttribute> _attributes = new List<MinorAttribute>();

@@ -129,11 +129,13 @@ namespace mellarel.WS.MA
                 return false;
             }
 
-            MinorAttrClarificationForm form = new MinorAttrClarificationForm(_options, TypeDescription);
-            if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            using (MinorAttrClarificationForm form = new MinorAttrClarificationForm(_options, TypeDescription))
             {
-                _selectedIndex = form.SelectedIndex;
-                return CanTriggerConfigurationRefresh;
+                if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    _selectedIndex = form.SelectedIndex;
+                    return CanTriggerConfigurationRefresh;
+                }
             }
 
             return false;

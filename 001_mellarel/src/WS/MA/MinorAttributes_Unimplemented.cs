@@ -216,7 +216,7 @@ namespace mellarel.WS.MA
         internal override String Key { get { return "WB"; } }
         internal override String TypeDescription { get { return "Wheel Base"; } }
 
-        protected override String _elementsName { get { return "Wheel"; } }
+        protected override String _elementsName { get { return "WheelBases"; } }
         protected override String _infoElementsName { get { return "WheelBaseInfo"; } }
         protected override String _idElementName { get { return "WheelBaseID"; } }
 
