@@ -675,7 +675,7 @@ namespace DotNetInterfaceUtilities.UI {
         /// </summary>
         /// <param name="dgv"></param>
         private void PrintList(DataGridView dgv) {
-            string tempFile = System.IO.Path.Combine(dataPath, DateTime.Now.Second.ToString() + DateTime.Now.Millisecond.ToString() + ".tmp");
+            string tempFile = System.IO.Path.Combine(dataPath, DateTime.Now.ToString("HHmmssfff") + ".tmp");
             var writer = new System.IO.StreamWriter(tempFile);
             int[] columnLengths = new int[dgv.Columns.Count];
 
@@ -720,7 +720,7 @@ namespace DotNetInterfaceUtilities.UI {
             System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
             psi.WorkingDirectory = dataPath;
             psi.FileName = "wsViewer.exe";
-            psi.Arguments = tempFile + " Parts Ordered Report| Parts |||10" + x + " " + y;
+            psi.Arguments = "\"" + tempFile + "\" Parts Ordered Report| Parts |||10" + x + " " + y;
 
             System.Diagnostics.Process process = new System.Diagnostics.Process();
             process.EnableRaisingEvents = true;
@@ -736,7 +736,7 @@ namespace DotNetInterfaceUtilities.UI {
         /// <param name="e"></param>
         private void proc_Exited(object sender, EventArgs e) {
             System.Diagnostics.Process proc = sender as System.Diagnostics.Process;
-            string tempFile = proc.StartInfo.Arguments.Split(' ')[0];
+            string tempFile = proc.StartInfo.Arguments.Split('"')[1];
             if (System.IO.File.Exists(tempFile))
                 System.IO.File.Delete(tempFile);
         }
