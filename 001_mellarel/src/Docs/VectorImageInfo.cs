@@ -29,7 +29,7 @@ namespace mellarel.Docs
             if (string.IsNullOrEmpty(Title))
             {//We'll just use the image name if the website didn't specify the image's caption.
                 Title = viSummary.Element("DisplayName").Value;
-                foreach (var qual in viSummary.Element("Qualifiers").Elements("QualifierInfo").OrderBy(x => x.Element("Sequence").Value))
+                foreach (var qual in viSummary.Element("Qualifiers").Elements("QualifierInfo").OrderBy(x => int.Parse(x.Element("Sequence").Value)))
                 {
                     Title += " - " + qual.Element("Description").Value;
                 }
@@ -107,7 +107,7 @@ namespace mellarel.Docs
                 }
                 s += oemComp.Value;
             }
-            foreach (var qual in partApp.Element("Qualifiers").Elements("QualifierInfo").OrderBy(x => x.Element("Sequence").Value))
+            foreach (var qual in partApp.Element("Qualifiers").Elements("QualifierInfo").OrderBy(x => int.Parse(x.Element("Sequence").Value)))
             {
                 s += " - " + qual.Element("Description").Value;
             }
