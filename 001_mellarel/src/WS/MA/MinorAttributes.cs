@@ -5,204 +5,69 @@ using System.Xml.Linq;
 
 namespace mellarel.WS.MA
 {
-    internal class MinorAttribute
+    /// <summary>
+    /// The minor attributes of a vehicle's configurations: one MinorAttribute for each attribute type
+    /// that the configurations carry, with the options the user chose.
+    /// </summary>
+    internal class MinorAttributes
     {
-        private static readonly log4net.ILog log = Logger.GetLog(typeof(MinorAttribute));
-
-        // The value used to represent no selection has been made.
-        private const Int32 UNSELECTED = -1;
-
-        #region Properties/Instance Variables
-
-        // This is the index for the _options list of the currently selected option.
-        protected Int32 _selectedIndex = UNSELECTED;
-
-        // This list holds all possible options for the minor attribute type. If there is only one possible option then this
-        // minor attribute's _selectedIndex will be 0.
-        protected List<AttributeOption> _options;
-
-        // These values are used for retrieving the options information from the xml object passed in to the constructor.
-        // Each value should simply match the associated XML element string.
-        internal virtual String Key { get { return ""; } }
-        internal virtual String TypeDescription { get { return ""; } }
-        // If a change to a minor attribute will mean a new configuration should be retrieved from the server
-        // then this value should be set to true and the consuming app can trigger that behavior.
-        internal virtual Boolean CanTriggerConfigurationRefresh { get { return false;  } }
-        protected virtual String _elementsName { get { return ""; } }
-        protected virtual String _infoElementsName { get { return ""; } }
-        protected virtual String _idElementName { get { return ""; } }
-        // This method returns the Id of the item the user selected
-        internal String Id
+        // each attribute type: the element that carries it and how its class is made
+        private static readonly Dictionary<String, Func<XElement, MinorAttribute>> _types = new Dictionary<String, Func<XElement, MinorAttribute>>
         {
-            get
+            { "AxleTypes", a => new AxleTypeAttribute(a) },
+            { "BedTypes", a => new BedTypeAttribute(a) },
+            { "BodyStyles", a => new BodyStyleAttribute(a) },
+            { "Brakes", a => new BrakeTypeAttribute(a) },
+            { "CabTypes", a => new CabTypeAttribute(a) },
+            { "DriveTypes", a => new DriveTypeAttribute(a) },
+            { "ManufacturerBodyCodes", a => new ManufacturerBodyCodeAttribute(a) },
+            { "Springs", a => new SpringTypeAttribute(a) },
+            { "Steering", a => new SteeringTypeAttribute(a) },
+            { "Transmissions", a => new TransmissionTypeAttribute(a) },
+            { "WheelBases", a => new WheelBaseAttribute(a) },
+        };
+
+        private readonly List<MinorAttribute> _attributes = new List<MinorAttribute>();
+
+        internal MinorAttributes(String configurations)
+        {
+            XElement attributes = XDocument.Parse(configurations).Descendants("Attributes").FirstOrDefault();
+            if (attributes == null)
+                return;
+            foreach (var type in _types.Where(t => attributes.Element(t.Key) != null))
+                _attributes.Add(type.Value(attributes));
+        }
+
+        /// <summary>
+        /// Takes the newer configurations: an attribute without a choice takes the new options, a new type is added
+        /// </summary>
+        internal void Update(MinorAttributes newAttributes)
+        {
+            foreach (var newAttribute in newAttributes._attributes)
             {
-                if (_options == null || _selectedIndex == UNSELECTED || _selectedIndex >= _options.Count)
-                {
-                    return "";
-                }
+                var attribute = _attributes.FirstOrDefault(a => a.Key == newAttribute.Key);
+                if (attribute != null)
+                    attribute.Update(newAttribute);
                 else
-                {
-                    return _options[_selectedIndex].Id;
-                }
+                    _attributes.Add(newAttribute);
             }
         }
 
-        // This method returns the description of the item the user selected
-        internal String Description
+        /// <summary>
+        /// Asks the user to choose the attribute of the key; true when the configurations should be fetched again
+        /// </summary>
+        internal Boolean RequestUserClarification(String key)
         {
-            get
-            {
-                if (_options == null || _selectedIndex == UNSELECTED || _selectedIndex >= _options.Count)
-                {
-                    return "";
-                }
-                else
-                {
-                    return _options[_selectedIndex].Description;
-                }
-            }
+            var attribute = _attributes.FirstOrDefault(a => a.Key == key);
+            return attribute != null && attribute.RequestClarification();
         }
 
-        #endregion Properties/Instance Variables
-
-        internal MinorAttribute(XElement attributes)
+        /// <summary>
+        /// The query parameters of the chosen options, e.g. "&amp;CB=2&amp;TR=5"
+        /// </summary>
+        internal String GetParams()
         {
-            //Supported classes: AxleType, BodyStyle, CabType, DriveType, ManufacturerBodyCode, BedType
-            // Step 1: Find desired element in Minor Attributes xml string
-            XElement rootElement = attributes.Element(_elementsName);
-            var infoElements = rootElement.Elements(_infoElementsName);
-
-            // Step 2: Create list of options for user to choose between, if necessary
-            if (infoElements.Count() > 0)
-            {
-                _options = new List<AttributeOption>();
-                foreach (var info in infoElements)
-                {
-                    String id = info.Element(_idElementName).Value;
-                    String desc = GetDescriptionFromInfoElement(info);
-                    AttributeOption option = new AttributeOption(id, desc);
-                    _options.Add(option);
-                }
-                if (_options.Count() == 1)
-                {
-                    _selectedIndex = 0;
-                }
-            }
-            else
-            {
-                if (rootElement.HasElements)
-                {
-                    String err = "In CheckAttribute, found parent element [" + _elementsName +
-                                 "] with unexpected elements: " + rootElement.ToString();
-                    log.Error(err);
-                    throw new Exception(err);
-                }
-            }
-        }
-
-        internal virtual String LongDescription()
-        {
-            String desc = Description;
-            if (desc.Contains("N/R"))
-            {
-                return "";
-            }
-            return Description;
-        }
-
-        // This method initiates the user interfaces needed if this particular minor attribute needs clarification.
-        // If this function returns true then a refresh of the configuration should take place.
-        internal Boolean RequestClarification()
-        {
-            if (_options == null || _options.Count == 0)
-            {
-                throw new Exception("No options found for clarification request.");
-            }
-            if (_selectedIndex >= 0)
-            {
-                //Choice already made, nothing to request.
-                return false;
-            }
-            if(_options.Count == 1)
-            {
-                _selectedIndex = 0;
-                return false;
-            }
-
-            using (MinorAttrClarificationForm form = new MinorAttrClarificationForm(_options, TypeDescription))
-            {
-                if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-                {
-                    _selectedIndex = form.SelectedIndex;
-                    return CanTriggerConfigurationRefresh;
-                }
-            }
-
-            return false;
-        }
-
-        // This function can be used by the calling app to programatically select the appropriate option from
-        // the list of available options.
-        internal void SelectOptionWithId(String id)
-        {
-            if (_options == null || _options.Count == 0)
-            {
-                throw new Exception("Attempt to select Minor Attribute option in empty option list.");
-            }
-            
-            if (_options.Where(o => o.Id == id).Count() == 1)
-            {
-                _selectedIndex = _options.IndexOf(_options.First(o => o.Id == id));
-            }
-            else if (_options.Where(o => o.Id == id).Count() == 0)
-            {
-                throw new Exception("Attempt to select unknown Minor Attribute option.");
-            }
-            else if (_options.Where(o => o.Id == id).Count() > 1)
-            {
-                throw new Exception("Multiple matching Minor Attribute options found.");
-            }
-        }
-        
-        // This function contains code unique to a particular minor attribute for constructing a text description of the
-        // minor attribute from the xml object.
-        protected virtual String GetDescriptionFromInfoElement(XElement infoElement) { return ""; }
-
-        // This method should be used to update this minor attribute with a new set of data when obtaining a more refined
-        // configuration after the vehicle has been selected.  This method may not be applicable to specific minor attributes.
-        internal void Update(MinorAttribute newInfo)
-        {
-            if (newInfo._options != null)
-            {
-                if (_options == null || _selectedIndex == UNSELECTED)
-                {
-                    _options = newInfo._options;
-                    _selectedIndex = newInfo._selectedIndex;
-                }
-            }
+            return String.Concat(_attributes.Where(a => a.Id != "").Select(a => "&" + a.Key + "=" + a.Id));
         }
     }
-
-
-
-    //There might be more than one available option if the cab type code could not be determined from the information provided
-    //This is different from other Minor Attributes as the vehicle needs to be refined after a user selects the correct option
-    internal class CabTypeAttribute : MinorAttribute
-    {
-        #region Properties/Instance Variables
-        
-        internal override String Key { get { return "CB"; } }
-        internal override String TypeDescription { get { return "Cab Type"; } }
-        internal override Boolean CanTriggerConfigurationRefresh { get { return true; } }
-
-        protected override String _elementsName { get { return "CabTypes"; } }
-        protected override String _infoElementsName { get { return "CabTypeInfo"; } }
-        protected override String _idElementName { get { return "CabTypeID"; } }
-
-        #endregion Properties/Instance Variables
-
-        internal CabTypeAttribute(XElement attributes) : base(attributes) { }
-
-    }
-
 }

@@ -140,10 +140,7 @@ namespace mellarel.WS.MA
             return infoElement.Element("Code").Value;
         }
     }
-}
 
-namespace mellarel.WS.MA
-{
     internal class SpringTypeAttribute : MinorAttribute
     {
         #region Properties/Instance Variables
