@@ -46,8 +46,7 @@ namespace mellarel.HtmlOut
             for (int i = 0; i < summaryList.Count(); i++)
             {
                 XElement summary = summaryList.ElementAt(i);
-                string displayName;
-                displayName = GetCurrentDisplayName(summaryList, ref dupeCount, ref lastDisplayName, ref nextDisplayName, i, summary);
+                string displayName = GetCurrentDisplayName(summaryList, ref dupeCount, ref lastDisplayName, ref nextDisplayName, i, summary);
 
                 WFileUtils.Append(fsOut, "<div>" + summary.GetSummaryLink(displayName, OutputDocsLinkForSummaries) + "</div>");
             }
@@ -72,8 +71,7 @@ namespace mellarel.HtmlOut
 
         private string GetCurrentDisplayName(IEnumerable<XElement> summaryList, ref int dupeCount, ref string lastDisplayName, ref string nextDisplayName, int i, XElement summary)
         {
-            string displayName;
-            displayName = i > 0 ? nextDisplayName : summary.GetDisplayName();
+            string displayName = i > 0 ? nextDisplayName : summary.GetDisplayName();
             nextDisplayName = i < (summaryList.Count() - 1) ? summaryList.ElementAt(i + 1).GetDisplayName() : "";
 
             bool isDupeWithPrev = displayName.Equals(lastDisplayName, StringComparison.InvariantCultureIgnoreCase);

@@ -30,7 +30,7 @@ namespace mellarel.HtmlOut
                 laborItems = xApp.Element("Items").Elements("EstimatedWorkTime");
             }
 
-            // Overal loop for all Estimated Work Times in Vehicle App
+            // Overall loop for all Estimated Work Times in Vehicle App
             foreach (var xLaborItem in laborItems) {
                 WriteLaborRows(xLaborItem, fsOut);
             }
@@ -50,8 +50,7 @@ namespace mellarel.HtmlOut
             string allLaborHrs;
             string allLaborCountHtml;
 
-            bool isLaborTimeInHours;
-            isLaborTimeInHours = isLaborTimeInHours = laborItem.Element("LaborTimeInterval").Value == "Hours";
+            bool isLaborTimeInHours = laborItem.Element("LaborTimeInterval").Value == "Hours";
 
             var estimatedWorkTimeId = laborItem.Element("EstimatedWorkTimeID").Value;
             var requiredSkillLevel = laborItem.Element("RequiredSkill").Element("Name").Value;
@@ -97,8 +96,8 @@ namespace mellarel.HtmlOut
                 laborHrs = laborItem.Element("BaseLaborTime").Value;
             }
             else {
-                var numHours = Convert.ToInt32(laborItem.Element("BaseLaborTime").Value);
-                laborHrs = (Math.Round((double)numHours / 60, 2)).ToString("0.00");
+                var numMinutes = Convert.ToInt32(laborItem.Element("BaseLaborTime").Value);
+                laborHrs = (Math.Round((double)numMinutes / 60, 2)).ToString("0.00");
             }
 
             if (!string.IsNullOrWhiteSpace(laborItem.Element("BaseLaborTimeDescription").Value)) {
@@ -122,8 +121,8 @@ namespace mellarel.HtmlOut
                 laborHrs = laborItem.Element("AdditionalLaborTime").Value;
             }
             else {
-                var numHours = Convert.ToInt32(laborItem.Element("AdditionalLaborTime").Value);
-                laborHrs = (Math.Round((double)numHours / 60, 2)).ToString("0.00");
+                var numMinutes = Convert.ToInt32(laborItem.Element("AdditionalLaborTime").Value);
+                laborHrs = (Math.Round((double)numMinutes / 60, 2)).ToString("0.00");
             }
 
             laborName = laborItem.Element("AdditionalLaborTimeDescription").Value;
@@ -141,8 +140,8 @@ namespace mellarel.HtmlOut
                 laborHrs = laborItem.Element("AllLaborTime").Value;
             }
             else {
-                var numHours = Convert.ToInt32(laborItem.Element("AllLaborTime").Value);
-                laborHrs = (Math.Round((double)numHours / 60, 2)).ToString("0.00");
+                var numMinutes = Convert.ToInt32(laborItem.Element("AllLaborTime").Value);
+                laborHrs = (Math.Round((double)numMinutes / 60, 2)).ToString("0.00");
             }
 
             laborName = laborItem.Element("AllLaborTimeDescription").Value;

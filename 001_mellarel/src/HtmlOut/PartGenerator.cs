@@ -74,11 +74,11 @@ namespace mellarel.HtmlOut
 
         protected virtual void WriteAppDetail(XDocument xDocDetail, string detailAppId, string appName, FileStream fsOut)
         {
-            XElement PartApp = xDocDetail.Element("MWSInformationContentRs").Element("Body").Element(AppGroupTag).Elements(AppTag).Single();
+            XElement partApp = xDocDetail.Element("MWSInformationContentRs").Element("Body").Element(AppGroupTag).Elements(AppTag).Single();
 
-            string htmlLink = (PartApp.Element("Links").Elements("Link")).Where(x => x.Element("Rel").Value == "PartVectorIllustrationsSummary").Count() == 0 ? "" : GetVILink(detailAppId);
+            string htmlLink = partApp.Element("Links").Elements("Link").Where(x => x.Element("Rel").Value == "PartVectorIllustrationsSummary").Count() == 0 ? "" : GetVILink(detailAppId);
 
-            foreach (XElement part in PartApp.Element("Items").Elements(ItemTag))
+            foreach (XElement part in partApp.Element("Items").Elements(ItemTag))
             {
                 WritePartRows(part, detailAppId, appName, htmlLink, fsOut);
             }

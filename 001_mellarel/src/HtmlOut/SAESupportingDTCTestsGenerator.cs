@@ -6,13 +6,13 @@ namespace mellarel.HtmlOut {
     {
         public void WriteStart(FileStream fsOut)
         {
-            WFileUtils.Append(fsOut, string.Format("<span>"));
-            WFileUtils.Append(fsOut, string.Format("<h4>Related Tests</h4>"));
+            WFileUtils.Append(fsOut, "<span>");
+            WFileUtils.Append(fsOut, "<h4>Related Tests</h4>");
         }
 
         public void WriteEnd(FileStream fsOut)
         {
-            WFileUtils.Append(fsOut, string.Format("</span>"));
+            WFileUtils.Append(fsOut, "</span>");
         }
 
         public void WriteRefSetLink(FileStream fsOut, string refSetName, string applicationId)
@@ -22,7 +22,7 @@ namespace mellarel.HtmlOut {
 
         internal void WriteEmpty(FileStream fsOut)
         {
-            WFileUtils.Append(fsOut, string.Format("<span></span>"));
+            WFileUtils.Append(fsOut, "<span></span>");
         }
     }
 }
