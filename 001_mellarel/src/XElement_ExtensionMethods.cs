@@ -71,9 +71,9 @@ namespace mellarel
             return "";
         }
 
-        private static IEnumerable<XElement> GetSpecInDesiredUnit(IEnumerable<XElement> specs, bool preferSIUnits = true)
+        private static IEnumerable<XElement> GetSpecInDesiredUnit(IEnumerable<XElement> specs, bool preferUSUnits = true)
         {
-            String unitToUse = preferSIUnits ? "Quart" : "Liter";
+            String unitToUse = preferUSUnits ? "Quart" : "Liter";
             var filteredSpecs = GetSpecInUnit(specs, unitToUse);
 
             if (filteredSpecs.Count() > 0)
@@ -82,7 +82,7 @@ namespace mellarel
             }
             else
             {
-                unitToUse = preferSIUnits ? "Ounce" : "gram";
+                unitToUse = preferUSUnits ? "Ounce" : "gram";
                 filteredSpecs = GetSpecInUnit(specs, unitToUse);
 
                 if (filteredSpecs.Count() > 0)
@@ -91,7 +91,7 @@ namespace mellarel
                 }
                 else
                 {
-                    unitToUse = preferSIUnits ? "Fluid Ounce" : "milliliter";
+                    unitToUse = preferUSUnits ? "Fluid Ounce" : "milliliter";
                     filteredSpecs = GetSpecInUnit(specs, unitToUse);
 
                     if (filteredSpecs.Count() > 0)
@@ -261,7 +261,7 @@ namespace mellarel
             String value = "";
             String min = el.Element("MinValue").Value;
             String max = el.Element("MaxValue").Value;
-            String SpecVal = el.Element(VALUE_TAG).Value;
+            String specVal = el.Element(VALUE_TAG).Value;
 
             if (!string.IsNullOrEmpty(min) && !string.IsNullOrEmpty(max))
             {
@@ -274,9 +274,9 @@ namespace mellarel
                     value = min + "-" + max;
                 }
             }
-            else if (!string.IsNullOrEmpty(SpecVal))
+            else if (!string.IsNullOrEmpty(specVal))
             {
-                value = SpecVal;
+                value = specVal;
             }
             else if (!string.IsNullOrEmpty(min))
             {
@@ -300,7 +300,7 @@ namespace mellarel
                 return el.Element("Indicator").Value;
             }
            
-                String maintSchreturn = el.Element("FrequencyDescription").Value +  
+                String maintSched = el.Element("FrequencyDescription").Value +  
                                           " " +
                                           el.Element("IntervalMile").Value.AddCommasToNumberString() +
                                          " miles / " + 
@@ -312,13 +312,13 @@ namespace mellarel
                 String hoursValue = el.Element("IntervalOperatingHours").Value;
                 if(!string.IsNullOrWhiteSpace(hoursValue) && hoursValue != "0")
                 {
-                    maintSchreturn = maintSchreturn + 
+                    maintSched = maintSched + 
                          " / " +
                        el.Element("IntervalOperatingHours").Value +
                          " operating hours";
                 }
 
-                return maintSchreturn;
+                return maintSched;
            
         }
 

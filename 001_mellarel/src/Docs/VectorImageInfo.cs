@@ -67,11 +67,11 @@ namespace mellarel.Docs
                             .OrderBy(g => g.Key.PadLeft(5, '0'));
                         foreach (var group in groupedPartDetails)
                         {
-                            var pip = group.Select(p => GetFullPartName(p)).Distinct();
-                            fsOut.Append("<div>" + group.Key + ". " + pip.First());
-                            for (int i = 1; i < pip.Count(); i++)
+                            var partNames = group.Select(p => GetFullPartName(p)).Distinct();
+                            fsOut.Append("<div>" + group.Key + ". " + partNames.First());
+                            for (int i = 1; i < partNames.Count(); i++)
                             {
-                                fsOut.Append(" ; " + pip.ElementAt(i));
+                                fsOut.Append(" ; " + partNames.ElementAt(i));
                             }
                             fsOut.Append("</div>");
                         }
@@ -133,7 +133,7 @@ namespace mellarel.Docs
                 {
                     var img = Svg.SvgDocument.Open(_downloadedFilename);
                     var ar = (float)img.Width / (float)img.Height;
-                    int width = (int)Math.Max((float)img.Width, (float)3500);
+                    int width = (int)Math.Max((float)img.Width, 3500);
                     var bitmap = img.Draw(width, (int)(width / ar));
                     bitmap.Save(fsOut, System.Drawing.Imaging.ImageFormat.Png);
                 });

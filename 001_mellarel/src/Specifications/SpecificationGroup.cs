@@ -284,8 +284,7 @@ namespace mellarel.Specifications
             string decodedServiceProcs = XsltUtils.HtmlDecodeTransform(serviceProcString, _xsltPath);
 
             string xsltFile = @"Specifications.ServiceProcedures.xslt";
-            string htmlPararmString = title;
-            string serviceProceduresHtmlString = XsltUtils.RunTransformForString(decodedServiceProcs, _xsltPath, xsltFile, htmlPararmString);
+            string serviceProceduresHtmlString = XsltUtils.RunTransformForString(decodedServiceProcs, _xsltPath, xsltFile, title);
             sb.Append(serviceProceduresHtmlString);
 
         }
@@ -484,8 +483,8 @@ namespace mellarel.Specifications
                         {
                             values.Add(docsLinks[i]);
                         }
-                        string[] notes100 = { itemGrouping.ElementAt(j).GetNotes(), docsNotes[i], specAppNotes[i] };
-                        values.Add(string.Join(" ", notes100.Where(x => !string.IsNullOrWhiteSpace(x))));
+                        string[] allNotes = { itemGrouping.ElementAt(j).GetNotes(), docsNotes[i], specAppNotes[i] };
+                        values.Add(string.Join(" ", allNotes.Where(x => !string.IsNullOrWhiteSpace(x))));
 
                         valueLists.Add(values);
                     }

@@ -10,7 +10,7 @@ namespace mellarel.Specifications
         public TorqueGroup(List<string> details, WSClient wsClient, string xsltPath)
             : base(details, wsClient, xsltPath)
         {
-            _specType = "Turning Torques"; // inherited from parent class Specification.  This is different than detail.Type
+            _specType = "Turning Torques"; // inherited from parent class SpecificationGroup.  This is different than detail.Type
         }  
     }
 }
