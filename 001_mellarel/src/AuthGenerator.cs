@@ -24,9 +24,7 @@ namespace mellarel
             hash.HashName = "SHA256";
             hash.Key = new ASCIIEncoding().GetBytes(privateKey);
             byte[] hashByteBuffer = hash.ComputeHash(dataByteBuffer);
-            string hex = Convert.ToBase64String(hashByteBuffer);
-
-            return hex;
+            return Convert.ToBase64String(hashByteBuffer);
         }
 
         private static long GetEpoch(out DateTime utcDate)
