@@ -25,9 +25,9 @@ namespace mellarel.WS
 
     }
 
-    public Engine(string passed)
+    public Engine(string initialDesc)
     {
-      InitialDesc = passed;
+      InitialDesc = initialDesc;
     }
 
     public Engine(XmlElement xml, bool fromSearch)

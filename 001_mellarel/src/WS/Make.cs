@@ -24,9 +24,9 @@ namespace mellarel.WS
 
     }
 
-    public Make(string passed)
+    public Make(string initialDesc)
     {
-      InitialDesc = passed;
+      InitialDesc = initialDesc;
     }
 
     public Make(XmlElement xml, bool fromSearch)

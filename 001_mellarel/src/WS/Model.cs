@@ -38,10 +38,10 @@ namespace mellarel.WS
       _subModels = new List<SubModel>();
     }
 
-    public Model(string passed)
+    public Model(string initialDesc)
     {
       _subModels = new List<SubModel>();
-      InitialDesc = passed;
+      InitialDesc = initialDesc;
     }
 
     public Model(XmlElement xml, bool fromSearch)

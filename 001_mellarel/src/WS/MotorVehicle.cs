@@ -26,7 +26,7 @@ namespace mellarel.WS
     private Model _model;
     private Engine _engine;
     private Country _country;
-    private mellarel.WS.MA.MinorAttributes _minorAttributes;
+    private MinorAttributes _minorAttributes;
     
     public string Year
     {
@@ -238,7 +238,7 @@ namespace mellarel.WS
         }
         else
         {
-          _minorAttributes = new MinorAttributes(configurations);
+          _minorAttributes = newAttributes;
         }
       }
     }

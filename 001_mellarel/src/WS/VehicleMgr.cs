@@ -7,10 +7,8 @@
 namespace mellarel.WS
 {
   using DotNetInterfaceUtilities;
-  using Svg.Transforms;
   using System;
   using System.Linq;
-  using System.Security.Policy;
   using System.Threading.Tasks;
   using log4net;
 

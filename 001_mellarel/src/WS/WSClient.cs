@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Expressions;
 using System.Text;
 using System.Net;
 using System.IO;
@@ -10,7 +9,6 @@ using DotNetInterfaceUtilities;
 using DotNetInterfaceUtilities.UI;
 using System.Threading.Tasks;
 using System.Xml.Linq;
-using System.Security.Cryptography;
 using mellarel.Docs;
 using log4net;
 
@@ -83,18 +81,18 @@ namespace mellarel.WS
 
         internal MotorVehicle[] GetVehiclesByVin(string vin, bool limitByEWT)
         {
-            string urlParamString = "?" + "VIN=" + vin;
+            string urlParamString = "?VIN=" + vin;
             if (limitByEWT)
-                urlParamString += "&" + "withRel=EWT";
+                urlParamString += "&withRel=EWT";
             string response = DownloadWithPaging(null, "/Information/Vehicles/Search/ByVIN", urlParamString);
             return GetSearchVehiclesFromXml(response).OrderBy(v => v.Description).ToArray();
         }
 
         internal MotorVehicle[] GetVehiclesByTerm(string term, bool limitByEWT)
         {
-            string urlParamString = "?" + "SearchTerm=" + Uri.EscapeDataString(term);
+            string urlParamString = "?SearchTerm=" + Uri.EscapeDataString(term);
             if (limitByEWT)
-                urlParamString += "&" + "withRel=EWT";
+                urlParamString += "&withRel=EWT";
             string response = DownloadWithPaging(null, "/Information/Vehicles/Search/ByTerm", urlParamString);
             return GetSearchVehiclesFromXml(response).OrderBy(v => v.Description).ToArray();
         }
@@ -241,9 +239,9 @@ namespace mellarel.WS
 
         #region WebClient
 
-        internal string GetBaseVehicleId(string year, string makeId, string modeId)
+        internal string GetBaseVehicleId(string year, string makeId, string modelId)
         {
-            string response = DoHttpRequest($"/Information/YMME/Years/{year}/Makes/{makeId}/Models/{modeId}/BaseVehicle", "");
+            string response = DoHttpRequest($"/Information/YMME/Years/{year}/Makes/{makeId}/Models/{modelId}/BaseVehicle", "");
             return GetBaseVehicleIdFromXml(response);
 
         }
@@ -307,7 +305,7 @@ namespace mellarel.WS
                 urlPath = "/" + urlPath;
 
             if (!urlPath.StartsWith("/v"))
-                urlPath = mellarel.WS.WSClient.DEFAULT_API_VERSION + urlPath;
+                urlPath = DEFAULT_API_VERSION + urlPath;
 
             if (_settings.UseCache && WSCache.GetFile(urlPath, urlParamString, outStream))
                 return;
@@ -409,15 +407,15 @@ namespace mellarel.WS
             string response = "";
             while (morePages)
             {
-                string queryParamsWithPaging = queryParamsBase + "&" + "pageIndex=" + pageIndex;
+                string queryParamsWithPaging = queryParamsBase + "&pageIndex=" + pageIndex;
                 response = DoHttpRequest(url, queryParamsWithPaging);
                 AppendPage(fullResponse, response, out morePages);
                 pageIndex++;
             }
             if (pageIndex > 1) // i.e. if there was more than one page
             {
-                fullResponse.Insert(mellarel.WS.WSClient.XML_PREFIX.Length, mellarel.WS.WSClient.XML_WRAPPER_START);
-                fullResponse.Append(mellarel.WS.WSClient.XML_WRAPPER_STOP);
+                fullResponse.Insert(XML_PREFIX.Length, XML_WRAPPER_START);
+                fullResponse.Append(XML_WRAPPER_STOP);
             }
             return fullResponse.ToString();
         }

@@ -125,7 +125,7 @@ namespace mellarel.WS
       this.Name = "YMMSESelectionForm";
       this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
       this.Text = "Vehicle Selection";
-      this.Load += new System.EventHandler(this.YMMESelectionForm_Load);
+      this.Load += new System.EventHandler(this.YMMSESelectionForm_Load);
       this.ResumeLayout(false);
     }
 

@@ -117,7 +117,7 @@ namespace mellarel.WS
     /// Builds the title from whatever vehicle text is known, appending each part only when it is
     /// non-empty, then starts the selection flow.
     /// </summary>
-    private void YMMESelectionForm_Load(object sender, EventArgs e)
+    private void YMMSESelectionForm_Load(object sender, EventArgs e)
     {
       Text = "                                                      ";
 
@@ -696,7 +696,7 @@ namespace mellarel.WS
       _selectedVehicle.Country = (Country)cmboCountry.SelectedItem;
     }
 
-    #region DOSE
+    #region FREEZE / UNFREEZE
 
     /// <summary>
     /// Saves each box's enabled state before disabling it. The country box is not part of this
