@@ -49,7 +49,7 @@ namespace DotNetInterfaceUtilities
                 if (File.Exists(filename))
                     File.Delete(filename);
 
-                ASCIIEncoding encoder = new System.Text.ASCIIEncoding();
+                ASCIIEncoding encoder = new ASCIIEncoding();
                 byte[] encodedFileContents = encoder.GetBytes(fileContents.ToString());
                 using (FileStream fs = new FileStream(tempFilename, FileMode.Create, FileAccess.Write))
                 {
@@ -78,7 +78,7 @@ namespace DotNetInterfaceUtilities
                 AddParts(parts, fileContents);
                 AddLabor(labor, fileContents);
 
-                ASCIIEncoding encoder = new System.Text.ASCIIEncoding();
+                ASCIIEncoding encoder = new ASCIIEncoding();
                 byte[] encodedFileContents = encoder.GetBytes(fileContents.ToString());
                 if (File.Exists(tempFilename))
                     File.Delete(tempFilename);

@@ -384,7 +384,7 @@ namespace DotNetInterfaceUtilities.UI {
             if (e.RowIndex > -1) {
                 var record = pendingPartOrders[e.RowIndex];
 
-                FormGetQuantity form = new FormGetQuantity(record.Qty, new decimal(10000));
+                FormGetQuantity form = new FormGetQuantity(record.Qty, 10000m);
                 if (form.ShowDialog() == DialogResult.OK) {
                     record.Qty = form.Qty;
                     db.UpdateQuantityInPremium(record);
