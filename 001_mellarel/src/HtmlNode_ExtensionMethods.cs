@@ -7,25 +7,25 @@ namespace mellarel
 {
     public static class HtmlNode_ExtensionMethods
     {
-        private static string CLASS_ELEMENT = "class";
-        private static string STYLE_ELEMENT = "style";
+        private static string CLASS_ATTRIBUTE = "class";
+        private static string STYLE_ATTRIBUTE = "style";
         private static string HIDDEN_ELEMENT_CLASS = "hiddenElement";
         private static string DISPLAY_BLOCK_STYLE = "DISPLAY: block";
 
         public static bool IsHiddenBlock(this HtmlNode el)
         {
-            return el.GetAttributeValue(CLASS_ELEMENT, "").Contains(HIDDEN_ELEMENT_CLASS);
+            return el.GetAttributeValue(CLASS_ATTRIBUTE, "").Contains(HIDDEN_ELEMENT_CLASS);
         }
 
         public static bool IsBrokenHiddenBlock(this HtmlNode el)
         {
-            return el.IsHiddenBlock() && el.GetAttributeValue(STYLE_ELEMENT, "").Contains(DISPLAY_BLOCK_STYLE);
+            return el.IsHiddenBlock() && el.GetAttributeValue(STYLE_ATTRIBUTE, "").Contains(DISPLAY_BLOCK_STYLE);
         }
 
         public static void UnhideBrokenHiddenBlock(this HtmlNode el)
         {
-            el.Attributes[CLASS_ELEMENT].RemoveAttributeValue(HIDDEN_ELEMENT_CLASS);
-            el.Attributes[STYLE_ELEMENT].RemoveAttributeValue(DISPLAY_BLOCK_STYLE);
+            el.Attributes[CLASS_ATTRIBUTE].RemoveAttributeValue(HIDDEN_ELEMENT_CLASS);
+            el.Attributes[STYLE_ATTRIBUTE].RemoveAttributeValue(DISPLAY_BLOCK_STYLE);
         }
 
         public static void RemoveAttributeValue(this HtmlAttribute attr, string val)
